@@ -104,7 +104,7 @@ internal class Patch_StartRound
             var allValuables = Object.FindObjectsOfType<ValuableObject>();
             foreach (var v in allValuables)
             {
-                if (IsInsideTruck(v.transform.position))
+                if (Patch_StartRound.IsInsideTruck(v))
                 {
                     if (v.GetComponent<TruckPersistedValuable>() == null)
                     {

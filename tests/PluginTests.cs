@@ -70,14 +70,14 @@ public class PluginTests
     public void ShopLeavesOutItemsNamedLikeMarkedValuables()
     {
         Truck();
+        var vase = Valuable("Vase", 1, 1.5f, 9);
         var lamp = Valuable("Lamp", 3, 2, 9);
-        var piano = Valuable("Piano", 20, 0, -3);
         var shop = new GameObject("Shop").AddComponent<ShopManager>();
-        shop.potentialItems = new[] { "Lamp", "Piano", "Drone" }.Select(n => new Item { name = n }).ToList();
+        shop.potentialItems = new[] { "Vase", "Lamp", "Drone" }.Select(n => new Item { name = n }).ToList();
         shop.ShopInitialize();
-        Assert.True(Marked(lamp));
-        Assert.False(Marked(piano));
-        Assert.Equal(new[] { "Piano", "Drone" }, shop.potentialItems.Select(i => i.name));
+        Assert.True(Marked(vase));
+        Assert.False(Marked(lamp));
+        Assert.Equal(new[] { "Lamp", "Drone" }, shop.potentialItems.Select(i => i.name));
 
         shop.potentialItems = null;
         shop.ShopInitialize();
