@@ -46,10 +46,8 @@ internal class Patch_StartRound
         var healer = Object.FindObjectOfType<TruckHealer>();
         if (healer == null) return;
 
-        Transform healTransform = healer.transform;
-
         // Set parent directly to healer's transform
-        v.transform.SetParent(healTransform, true); // true keeps world position
+        v.transform.SetParent(healer.transform, true); // true keeps world position
 
         var rb = v.GetComponent<Rigidbody>();
         if (rb != null)
